@@ -52,7 +52,7 @@ public class CrossPromoShowPush : MonoBehaviour {
 	{
 		// The static flag is set only when a message was actually shown, so later scenes fetch
 		// again until one is shown.
-		if (!CrossPromoStatic.PushMessageShowedInThisLaunch)
+		if (!CrosspromoStatic.PushMessageShowedInThisLaunch)
 		{
 			GenerateXmlUrl();
 			PushMessages = new List<PushMessage>();
@@ -65,7 +65,7 @@ public class CrossPromoShowPush : MonoBehaviour {
 	{
 		Canvas.SetActive(false);
 		// CurrentPushMessageId was set when the message was shown.
-		ReportClick (ReportURL, CurrentBundleID, CrossPromoStatic.CurrentPushMessageId, Localisation, Platform);
+		ReportClick (ReportURL, CurrentBundleID, CrosspromoStatic.CurrentPushMessageId, Localisation, Platform);
 		Application.OpenURL(CurrentMessage.ButtonURL);
 	}
 
@@ -157,7 +157,7 @@ public class CrossPromoShowPush : MonoBehaviour {
 			if (IsMessageNeedShow(CurrentMessage.Id, CurrentMessage.ShowCount) && !IsMessageShowToday(CurrentMessage.Id))
 			{
 				ReportShow (ReportURL, CurrentBundleID, CurrentMessage.Id, Localisation, Platform);
-				CrossPromoStatic.CurrentPushMessageId = CurrentMessage.Id;
+				CrosspromoStatic.CurrentPushMessageId = CurrentMessage.Id;
 				Debug.Log(CurrentMessage.PromoText);
 				ParseObjectToMessage(CurrentMessage);
 				StartCoroutine(DownloadIcon(CurrentMessage.ImageURL));
@@ -165,7 +165,7 @@ public class CrossPromoShowPush : MonoBehaviour {
 				// Time and count are stored when the message is shown, not when it is clicked.
 				SetShowTime(CurrentMessage.Id);
 				IncreaseShowCount(CurrentMessage.Id);
-				CrossPromoStatic.PushMessageShowedInThisLaunch = true;
+				CrosspromoStatic.PushMessageShowedInThisLaunch = true;
 				break;
 			}
 		}
@@ -248,13 +248,13 @@ public class CrossPromoShowPush : MonoBehaviour {
 	void ReportAppLaunch (string ReportUrl, string AppBundle, string Language, string Platform)
 	{
 		// Sent once per process, because the static flag survives scene reloads.
-		if (!CrossPromoStatic.AppLaunchReportSent)
+		if (!CrosspromoStatic.AppLaunchReportSent)
 		{
 			string ReportType = "AppLaunch";
 
 			string MyRequest = ReportUrl + "?AppBundle=" + AppBundle + "&Language=" + Language + "&Platform=" + Platform + "&ReportType=" + ReportType;
 			StartCoroutine(SendReport (MyRequest, ReportType));
-			CrossPromoStatic.AppLaunchReportSent = true;
+			CrosspromoStatic.AppLaunchReportSent = true;
 		}
 
 	}

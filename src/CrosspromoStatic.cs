@@ -5,6 +5,9 @@ using UnityEngine;
 public static class CrosspromoStatic {
 	
 	public static bool ShowedInThisLaunch = false;
+	public static bool PushMessageShowedInThisLaunch = false;
+	public static bool AppLaunchReportSent = false;
+	public static string CurrentPushMessageId;
 	public static bool DebugOn = false;
 	public static string CurrentBundle;
 	public static string BaseUrl = "http://crosspromo2.example/";

@@ -3,6 +3,11 @@ using System.Collections;
 using System.Xml;
 using UnityEngine;
 
+public delegate void CrossLinksXmlLoaded (XmlDocument ResultXML);
+public delegate void PushCampaignsXmlLoaded (XmlDocument ResultXML);
+public delegate void BannerXmlLoaded (XmlDocument ResultXML);
+public delegate void CrossLinksXmlDownloadFailed ();
+
 public class XMLDownloader : MonoBehaviour {
 	
 	public event CrossLinksXmlLoaded OnCrossLinksXMLDownloaded;
