@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,8 @@ using Xunit;
 public abstract class Harness : IDisposable {
 
 	protected readonly StringWriter Output = new StringWriter();
+	protected readonly string Data = Directory.CreateTempSubdirectory().FullName;
+	CrosspromoServer Server;
 
 	protected Harness ()
 	{
@@ -16,7 +19,31 @@ public abstract class Harness : IDisposable {
 		PlayerPrefs.DeleteAll();
 		Application.OpenedURLs.Clear();
 		Application.platform = RuntimePlatform.Android;
+		Application.systemLanguage = SystemLanguage.English;
+		Screen.width = 1080;
+		Screen.height = 1920;
+		File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "icon.png"), Path.Combine(Data, "icon.png"));
 		NewLaunch();
+	}
+
+	/// <summary> A launch of the example's scene against the stand-in server on the test's data. </summary>
+	protected void Launch ()
+	{
+		NewLaunch();
+		Server ??= new CrosspromoServer(Data);
+		DemoScene.Build(Server.BaseUrl);
+		Engine.Play(2);
+	}
+
+	protected void Write (string Name, string Root, params string[] Entries)
+	{
+		File.WriteAllText(Path.Combine(Data, Name), "<?xml version=\"1.0\"?><" + Root + ">" + string.Concat(Entries.Select(E => "<Entry>" + E + "</Entry>")) + "</" + Root + ">");
+	}
+
+	/// <summary> The lines printed so far that hold Part. </summary>
+	protected string[] Said (string Part)
+	{
+		return Output.ToString().Split('\n').Where(L => L.Contains(Part)).Select(L => L.Trim()).ToArray();
 	}
 
 	/// <summary> A later launch: the scene and the statics are new, PlayerPrefs stay. </summary>
@@ -45,8 +72,10 @@ public abstract class Harness : IDisposable {
 		return Added;
 	}
 
-	public virtual void Dispose ()
+	public void Dispose ()
 	{
+		Server?.Dispose();
+		Directory.Delete(Data, true);
 		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
 	}
 }

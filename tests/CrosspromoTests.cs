@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CrosspromoTests : Harness {
+
+	static string Message (string Id, int ShowCount)
+	{
+		return "<a>App " + Id + "</a><b>Text " + Id + "</b><c>Get " + Id + "</c><d>market://" + Id + "</d><e>{server}/icon.png</e><f>" + ShowCount + "</f><g>" + Id + "</g>";
+	}
+
+	static string Campaign (string Id, int ShowCount)
+	{
+		return "<AppName>App " + Id + "</AppName><ButtonText>Open " + Id + "</ButtonText><ButtonURL>market://" + Id + "</ButtonURL>"
+			+ "<ImageURL>{server}/icon.png</ImageURL><PromoText>Text " + Id + "</PromoText><Id>" + Id + "</Id><ShowCount>" + ShowCount + "</ShowCount>";
+	}
+
+	static string Text (GameObject Holder) { return Holder.GetComponent<Text>().text; }
+
+	[Fact]
+	public void PressOverAPromoObjectOpensItsStorePage ()
+	{
+		Launch();
+		foreach (Vector3 Point in new [] {new Vector3(300, 650, 0), new Vector3(700, 560, 0), new Vector3(540, 1500, 0)})
+		{
+			Input.Press(Point);
+			Engine.Frame();
+		}
+		Assert.Equal(new [] {"market://details?id=com.example.promoapp1", "market://details?id=com.example.promoapp2"}, Application.OpenedURLs);
+	}
+
+	[Fact]
+	public void PushMessageIsShownReportedAndOpened ()
+	{
+		Write("PushMessages.xml", "Messages", Message("m0", 0), Message("m1", 1), Message("m2", 1));
+		Launch();
+		CrossPromoShowPush Push = GameObject.Find("CrossPromoShowPush").GetComponent<CrossPromoShowPush>();
+
+		Assert.True(Push.Canvas.activeSelf);
+		Assert.Equal(new [] {"App m1", "Text m1", "Get m1"}, new [] {Text(Push.AppNameText), Text(Push.PromoText), Text(Push.ButtonText)});
+		Assert.Equal(64, Push.Icon.GetComponent<Image>().sprite.texture.width);
+		Assert.Single(Said("[server] report AppBundle=com.example.game&Language=English&Platform=Android&ReportType=AppLaunch"));
+		Assert.Single(Said("[server] report AppBundle=com.example.game&PushCompanyId=m1&Language=English&Platform=Android&ReportType=Show"));
+
+		Push.OpenPromoUrl();
+		Assert.False(Push.Canvas.activeSelf);
+		Assert.Equal("market://m1", Application.OpenedURLs.Single());
+		Engine.Frame();
+		Assert.Single(Said("[server] report AppBundle=com.example.game&PushCompanyId=m1&Language=English&Platform=Android&ReportType=Click"));
+	}
+
+	[Fact]
+	public void AppStartIsReportedWithThePlatformLanguageAndBundle ()
+	{
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Application.systemLanguage = SystemLanguage.Russian;
+		Launch();
+
+		Assert.Equal("com.example.game", CrosspromoStatic.CurrentBundle);
+		Assert.True(CrosspromoStatic.DebugOn);
+		Assert.Single(Said("[server] report platform=iOS&language=Russian&BundleName=com.example.game&ReportType=AppStart"));
+	}
+
+	[Fact]
+	public void PushCampaignFillsThePanelOpensAndFliesToTheCoin ()
+	{
+		Write("PushCampaignXMLOut.xml", "PushCampaigns", Campaign("c1", 0), Campaign("c2", 2));
+		Launch();
+		CrosspromoPushPanel Panel = GameObject.Find("PushPanel").GetComponent<CrosspromoPushPanel>();
+
+		Assert.Equal(new [] {"App c2", "Text c2", "Open c2"}, new [] {Text(Panel.AppName), Text(Panel.AppPromoText), Text(Panel.ButtonText)});
+		Assert.Equal(64, Panel.AppIcon.GetComponent<Image>().sprite.texture.width);
+		Assert.Single(Said("ReportType=PushShow&PushCampaignId=c2"));
+		Panel.OpenLink();
+		Engine.Frame();
+		Assert.Equal("market://c2", Application.OpenedURLs.Single());
+		Assert.Single(Said("ReportType=PushTransition&PushCampaignId=c2"));
+		Assert.Null(GameObject.Find("PushPanel"));
+
+		// The second show, past the two-day pause, is closed instead.
+		PlayerPrefs.SetString("ShowTimec2", DateTime.Now.AddDays(-3).ToString());
+		Launch();
+		Panel = GameObject.Find("PushPanel").GetComponent<CrosspromoPushPanel>();
+		SyladexCoinController Coin = GameObject.Find("SyladexCoin").GetComponent<SyladexCoinController>();
+		Panel.CloseWindow();
+		Assert.Equal(SyladexCoinController.CoinState.QuickTurn, Coin.CurrentState);
+		Engine.Play(2);
+		Assert.InRange(Panel.transform.position.x, 940, 980);
+		Assert.InRange(Panel.transform.position.y, 1750, 1820);
+		Assert.False(Panel.gameObject.activeInHierarchy);
+		Assert.Equal(SyladexCoinController.CoinState.Idle, Coin.CurrentState);
+	}
+
+	[Fact]
+	public void PushMessageKeepsItsCountAndDailyRuleAcrossLaunches ()
+	{
+		Write("PushMessages.xml", "Messages", Message("A", 1), Message("B", 3));
+		Launch();
+		PlayerPrefs.SetString("A_time", DateTime.Now.AddDays(-2).ToString("O"));
+		Launch();
+		Launch();
+
+		Assert.Equal(new [] {"PushCompanyId=A", "PushCompanyId=B"},
+			Said("[server] report").Where(L => L.EndsWith("ReportType=Show")).Select(L => L.Split('&')[1]));
+	}
+
+	[Fact]
+	public void PushCampaignKeepsItsCountAndTwoDayPauseAcrossLaunches ()
+	{
+		Write("PushCampaignXMLOut.xml", "PushCampaigns", Campaign("c1", 1), Campaign("c2", 3));
+		Launch();
+		PlayerPrefs.SetString("ShowTimec1", DateTime.Now.AddDays(-3).ToString());
+		Launch();
+		PlayerPrefs.SetString("ShowTimec2", DateTime.Now.AddHours(-36).ToString());
+		Launch();
+
+		Assert.Equal(new [] {"PushCampaignId=c1", "PushCampaignId=c2"},
+			Said("ReportType=PushShow").Select(L => L.Split('&').Last()));
+	}
+
+	[Fact]
+	public void DocumentsThatDoNotParseShowNothing ()
+	{
+		Write("PushMessages.xml", "Messages", "<broken");
+		Write("PushCampaignXMLOut.xml", "PushCampaigns", "<broken");
+		Launch();
+
+		Assert.False(GameObject.Find("CrossPromoShowPush").GetComponent<CrossPromoShowPush>().Canvas.activeSelf);
+		Assert.Null(GameObject.Find("PushPanel"));
+	}
+}
