@@ -53,8 +53,16 @@ public static class DemoScene {
 		Coin.AddComponent<Animator>();
 		SyladexCoinController Controller = Coin.AddComponent<SyladexCoinController>();
 		Controller.CrosspromoCanvas = Canvas;
-		Controller.VerticalCrosslinks = Obj("VerticalCrosslinks", Canvas, false);
-		Controller.HorizontalCrosslinks = Obj("HorizontalCrosslinks", Canvas, false);
+		GameObject AppPanel = Obj("AppPanel", Obj("Prefabs", null, false));
+		CrosspromoAppPanel AppPanelPrefab = AppPanel.AddComponent<CrosspromoAppPanel>();
+		AppPanelPrefab.AppIcon = Ui<Image>("AppIcon", AppPanel);
+		AppPanelPrefab.AppName = Ui<Text>("AppName", AppPanel);
+		AppPanelPrefab.AppPromoText = Ui<Text>("AppPromoText", AppPanel);
+		Controller.VerticalCrosslinks = CrossLinks("VerticalCrosslinks", Canvas, AppPanelPrefab);
+		Controller.HorizontalCrosslinks = CrossLinks("HorizontalCrosslinks", Canvas, AppPanelPrefab);
+		CrosspromoHorizontalHack Hack = Controller.HorizontalCrosslinks.AddComponent<CrosspromoHorizontalHack>();
+		Hack.CommonAppsTable = Controller.HorizontalCrosslinks.GetComponent<CrosspromoCrossLinksLoader>().AppsTable;
+		Hack.SideAppsTable = Obj("SideAppsTable", Controller.HorizontalCrosslinks);
 
 		GameObject ShowPush = Obj("CrossPromoShowPush");
 		CrossPromoSetting Setting = ShowPush.AddComponent<CrossPromoSetting>();
@@ -93,6 +101,20 @@ public static class DemoScene {
 		GameObject Made = Obj(Name, Parent);
 		Made.AddComponent<T>();
 		return Made;
+	}
+
+	/// <summary> An inactive cross-links panel: its apps table and its loading animation. </summary>
+	static GameObject CrossLinks (string Name, GameObject Parent, CrosspromoAppPanel AppPanelPrefab)
+	{
+		GameObject Panel = Obj(Name, Parent, false);
+		CrosspromoCrossLinksLoader Loader = Panel.AddComponent<CrosspromoCrossLinksLoader>();
+		Loader.AppPanelPrefab = AppPanelPrefab;
+		Loader.AppsTable = Obj("AppsTable", Panel);
+		Loader.LoadingAnimation = Obj("LoadingAnimation", Panel);
+		CrosspromoLoadingAnimation Animation = Loader.LoadingAnimation.AddComponent<CrosspromoLoadingAnimation>();
+		Animation.OuterCircle = Obj("OuterCircle", Loader.LoadingAnimation);
+		Animation.InnerCircle = Obj("InnerCircle", Loader.LoadingAnimation);
+		return Panel;
 	}
 
 	/// <summary> A promo object in the world, 300 by 300 around (X, 600) on the screen. </summary>

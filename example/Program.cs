@@ -54,6 +54,12 @@ public static class Program {
 			if (Push.Canvas.activeSelf) Push.OpenPromoUrl();
 			else Console.WriteLine("No push message is shown.");
 		}
+		else if (Words.Length == 2 && Words[0] == "app" && int.TryParse(Words[1], out int Number))
+		{
+			CrosspromoAppPanel[] Apps = UnityEngine.Object.FindObjectsOfType<CrosspromoAppPanel>();
+			if (Number >= 1 && Number <= Apps.Length) Apps[Number - 1].OpenLink();
+			else Console.WriteLine("No app " + Number + " is shown.");
+		}
 		else if (Command == "interstitial")
 			Find<AdMobShowInterstitial>("AdMobInterstitial").ShowInterstitial();
 		else

@@ -8,7 +8,7 @@ public class CrosspromoHorizontalHack : MonoBehaviour {
 		// Does nothing when the common table has fewer than two apps.
 		if (CommonAppsTable.transform.childCount >= 2){
 			CommonAppsTable.transform.GetChild(0).SetParent (SideAppsTable.transform);
-			CommonAppsTable.transform.GetChild(1).SetParent (SideAppsTable.transform);
+			CommonAppsTable.transform.GetChild(0).SetParent (SideAppsTable.transform);
 		}
 	}
 }

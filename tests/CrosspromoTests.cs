@@ -17,6 +17,12 @@ public class CrosspromoTests : Harness {
 			+ "<ImageURL>{server}/icon.png</ImageURL><PromoText>Text " + Id + "</PromoText><Id>" + Id + "</Id><ShowCount>" + ShowCount + "</ShowCount>";
 	}
 
+	static string Link (string Id)
+	{
+		return "<AppName>App " + Id + "</AppName><BundleName>com." + Id + "</BundleName><ButtonText>Play</ButtonText>"
+			+ "<ButtonURL>market://" + Id + "</ButtonURL><ImageURL>{server}/icon.png</ImageURL><PromoText>Text " + Id + "</PromoText>";
+	}
+
 	static string Text (GameObject Holder) { return Holder.GetComponent<Text>().text; }
 
 	[Fact]
@@ -120,14 +126,50 @@ public class CrosspromoTests : Harness {
 			Said("ReportType=PushShow").Select(L => L.Split('&').Last()));
 	}
 
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CoinOpensTheCrossLinksPanelWithOneAppPerLink (bool Landscape)
+	{
+		Screen.width = Landscape ? 1920 : 1080;
+		Screen.height = Landscape ? 1080 : 1920;
+		Write("CrossPromotionXMLOut.xml", "CrossLinks", Link("p1"), Link("p2"), Link("p3"));
+		Launch();
+		GameObject.Find("SyladexCoin").GetComponent<SyladexCoinController>().OpenCrosslinksPanel();
+		Engine.Frame();
+		CrosspromoCrossLinksLoader Loader = GameObject.Find(Landscape ? "HorizontalCrosslinks" : "VerticalCrosslinks").GetComponent<CrosspromoCrossLinksLoader>();
+		Assert.True(Loader.LoadingAnimation.GetComponent<CrosspromoLoadingAnimation>().OuterCircle.transform.eulerAngles.z < 0);
+
+		Engine.Play(1);
+		CrosspromoAppPanel[] Apps = UnityEngine.Object.FindObjectsOfType<CrosspromoAppPanel>();
+		Assert.Equal(new [] {"App p1", "App p2", "App p3"}, Apps.Select(A => Text(A.AppName)));
+		Assert.Equal(new [] {"Text p1", "Text p2", "Text p3"}, Apps.Select(A => Text(A.AppPromoText)));
+		Assert.Equal(new [] {"com.p1", "com.p2", "com.p3"}, Apps.Select(A => A.BundleName));
+		Assert.All(Apps, A => Assert.Equal(64, A.AppIcon.GetComponent<Image>().sprite.texture.width));
+		Assert.False(Loader.LoadingAnimation.activeSelf);
+		Assert.Equal(Landscape ? 1 : 3, Loader.AppsTable.transform.childCount);
+		if (Landscape)
+			Assert.Equal(Apps[1].transform, Loader.GetComponent<CrosspromoHorizontalHack>().SideAppsTable.transform.GetChild(1));
+
+		Apps[2].OpenLink();
+		Engine.Frame();
+		Assert.Equal("market://p3", Application.OpenedURLs.Single());
+		Assert.Single(Said("ReportType=CrosspromoTransition&TargetBundleName=com.p3"));
+	}
+
 	[Fact]
-	public void DocumentsThatDoNotParseShowNothing ()
+	public void DocumentsThatDoNotParseShowNothingAndCloseTheCrossLinksPanel ()
 	{
 		Write("PushMessages.xml", "Messages", "<broken");
 		Write("PushCampaignXMLOut.xml", "PushCampaigns", "<broken");
+		Write("CrossPromotionXMLOut.xml", "CrossLinks", "<broken");
 		Launch();
+		GameObject.Find("SyladexCoin").GetComponent<SyladexCoinController>().OpenCrosslinksPanel();
+		Engine.Play(1);
 
 		Assert.False(GameObject.Find("CrossPromoShowPush").GetComponent<CrossPromoShowPush>().Canvas.activeSelf);
 		Assert.Null(GameObject.Find("PushPanel"));
+		Assert.Null(GameObject.Find("VerticalCrosslinks"));
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<CrosspromoAppPanel>());
 	}
 }
