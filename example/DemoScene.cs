@@ -64,6 +64,10 @@ public static class DemoScene {
 		Hack.CommonAppsTable = Controller.HorizontalCrosslinks.GetComponent<CrosspromoCrossLinksLoader>().AppsTable;
 		Hack.SideAppsTable = Obj("SideAppsTable", Controller.HorizontalCrosslinks);
 
+		GameObject Banner = Ui<Image>("CrosspromoBanner", Canvas);
+		Banner.AddComponent<CrosspromoBannerPanel>();
+		Banner.AddComponent<CrosspromoBannerLoader>();
+
 		GameObject ShowPush = Obj("CrossPromoShowPush");
 		CrossPromoSetting Setting = ShowPush.AddComponent<CrossPromoSetting>();
 		Setting.GameBundleID = "com.example.game";

@@ -60,6 +60,8 @@ public static class Program {
 			if (Number >= 1 && Number <= Apps.Length) Apps[Number - 1].OpenLink();
 			else Console.WriteLine("No app " + Number + " is shown.");
 		}
+		else if (Command == "banner")
+			Find<CrosspromoBannerPanel>("CrosspromoBanner").OpenLink();
 		else if (Command == "interstitial")
 			Find<AdMobShowInterstitial>("AdMobInterstitial").ShowInterstitial();
 		else

@@ -158,6 +158,18 @@ public class CrosspromoTests : Harness {
 	}
 
 	[Fact]
+	public void BannerShowsTheDownloadedImageAndOpensItsLink ()
+	{
+		Write("BannerXMLOut.xml", "Banners", "<ImageURL>{server}/icon.png</ImageURL><ButtonURL>market://banner</ButtonURL>");
+		Launch();
+		CrosspromoBannerPanel Banner = GameObject.Find("CrosspromoBanner").GetComponent<CrosspromoBannerPanel>();
+
+		Assert.Equal(64, Banner.GetComponent<Image>().sprite.texture.height);
+		Banner.OpenLink();
+		Assert.Equal("market://banner", Application.OpenedURLs.Single());
+	}
+
+	[Fact]
 	public void DocumentsThatDoNotParseShowNothingAndCloseTheCrossLinksPanel ()
 	{
 		Write("PushMessages.xml", "Messages", "<broken");
