@@ -4,7 +4,7 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-	public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
+	public enum AdPosition { Top, Bottom }
 
 	public class AdSize
 	{

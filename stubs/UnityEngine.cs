@@ -247,7 +247,7 @@ namespace UnityEngine
 			FrameCount++;
 			Input.NextFrame();
 			List<MonoBehaviour> Scripts = Scene.Where(O => O.activeInHierarchy).SelectMany(O => O.Components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour Script in Scripts.Where(S => !S.Started))
+			foreach (MonoBehaviour Script in Scripts.Where(S => !S.Started && S.gameObject.activeInHierarchy))
 			{
 				Script.Started = true;
 				Script.Send("Start");
@@ -344,9 +344,8 @@ namespace UnityEngine
 	public class Sprite
 	{
 		public Texture2D texture;
-		public Rect rect;
 
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 
 	public struct Rect
@@ -393,7 +392,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage { English, Russian }
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait }
 
 	/// <summary> The device, set by the host. </summary>
 	public static class Application
