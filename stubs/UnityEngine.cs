@@ -229,7 +229,7 @@ namespace UnityEngine
 		static List<Routine> Routines = new List<Routine>();
 		static float Now;
 		static int FrameCount;
-		public const float FrameTime = 1 / 30f;
+		const float FrameTime = 1 / 30f;
 
 		internal static void Advance (Routine R)
 		{
@@ -350,8 +350,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect (float x, float y, float width, float height) { }
 	}
 
 	public struct Vector2
@@ -372,8 +371,7 @@ namespace UnityEngine
 
 	public struct Color32
 	{
-		public byte r, g, b, a;
-		public Color32 (byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color32 (byte r, byte g, byte b, byte a) { }
 	}
 
 	public class HideInInspector : Attribute { }
