@@ -51,6 +51,11 @@ public class AdMobShowInterstitial : MonoBehaviour {
 							{
 								AdMobStatic.InterstitialShowFrequences[InterstitialNumber] = AdMobStatic.Interstitials[InterstitialNumber].Repeat;
 							}
+							// A Repeat of -2 means this call just took the one-time turn; -1 gives it back.
+							if (AdMobStatic.Interstitials[InterstitialNumber].Repeat == -2)
+							{
+								AdMobStatic.Interstitials[InterstitialNumber].Repeat = -1;
+							}
 						}
 					}
 				}
@@ -77,7 +82,7 @@ public class AdMobShowInterstitial : MonoBehaviour {
 
 	/// <summary>
 	/// Decides whether this call is a show turn and advances the counter. A Repeat of -1 is changed
-	/// on the shared setup entry itself, so it stays off for the rest of the run.
+	/// on the shared setup entry itself, so once shown it stays off for the rest of the run.
 	/// </summary>
 	bool ShowInterstitialInThisTime ()
 	{

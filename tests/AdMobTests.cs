@@ -55,14 +55,17 @@ public class AdMobTests : Harness {
 	}
 
 	[Theory]
-	[InlineData(-1, "10000000")]
-	[InlineData(0, "11111111")]
-	[InlineData(3, "10010010")]
-	public void InterstitialIsShownOnTheTurnsThatRepeatGives (int Repeat, string Turns)
+	[InlineData(-1, "10000000", false)]
+	[InlineData(0, "11111111", false)]
+	[InlineData(3, "10010010", false)]
+	[InlineData(-1, "01000000", true)]
+	public void InterstitialIsShownOnTheTurnsThatRepeatGives (int Repeat, string Turns, bool LoadsAfterFirstCall)
 	{
 		GameObject SETUP = Setup(true, Repeat);
 		Place<AdMobCacheHere>("Cache", C => C.SETUP = SETUP);
 		AdMobShowInterstitial Interstitial = Place<AdMobShowInterstitial>("Interstitial", I => I.SETUP = SETUP);
+		InterstitialAd Loading = new InterstitialAd("and-i0");
+		if (LoadsAfterFirstCall) AdMobStatic.InterstitialAds[0] = Loading;
 
 		string Shown = "";
 		for (int Call = 0; Call < Turns.Length; Call++)
@@ -73,6 +76,7 @@ public class AdMobTests : Harness {
 			Shown += Said.Contains("[AdMob] shown interstitial and-i0") ? "1" : "0";
 			// A show is followed by the next request.
 			Assert.Equal(Said.Contains("shown"), Said.Contains("loaded interstitial and-i0"));
+			if (Call == 0 && LoadsAfterFirstCall) Loading.LoadAd(new AdRequest.Builder().Build());
 		}
 		Assert.Equal(Turns, Shown);
 	}
