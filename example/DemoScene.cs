@@ -31,8 +31,9 @@ public static class DemoScene {
 		CROSSPROMO.AddComponent<CrossPromoInit>().Setup = CROSSPROMO;
 		CROSSPROMO.AddComponent<XMLDownloader>();
 		GameObject ReportMaker = Obj("ReportMaker");
-		ReportMaker.AddComponent<CrosspromoReports>();
+		// Unity does not order Start calls; here the app-start report's script starts first.
 		ReportMaker.AddComponent<CrosspromorReportAppStart>();
+		ReportMaker.AddComponent<CrosspromoReports>();
 
 		GameObject Canvas = Obj("Canvas");
 		Canvas.AddComponent<CrosspromoResolutionAdapter>().canvasScaler = Canvas.AddComponent<CanvasScaler>();

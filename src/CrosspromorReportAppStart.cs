@@ -1,8 +1,11 @@
 using UnityEngine;
+using System.Collections;
 
 public class CrosspromorReportAppStart : MonoBehaviour {
 
-	private void Start(){
+	private IEnumerator Start(){
+		// Unity does not order Start calls: a frame later CrosspromoReports has read its parameters.
+		yield return null;
 		gameObject.GetComponent<CrosspromoReports>().ReportApplicationStarted();
 	}
 }

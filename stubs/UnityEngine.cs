@@ -166,8 +166,9 @@ namespace UnityEngine
 
 		internal void Send (string Message)
 		{
-			GetType().GetMethod(Message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
-				?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+			// A message that returns IEnumerator, such as Start, runs as a coroutine.
+			if (GetType().GetMethod(Message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
+				?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator Routine) StartCoroutine(Routine);
 		}
 
 		public void StartCoroutine (IEnumerator routine) { Engine.Advance(new Engine.Routine { Owner = this, Body = routine }); }
