@@ -7,9 +7,9 @@ public class AdMobShowInterstitial : MonoBehaviour {
 	public GameObject SETUP;
 	public int InterstitialNumber;
 
-	void Awake ()
+	void OnEnable ()
 	{
-		// Registered while the object lives and removed again in OnDisable.
+		// Registered while the object is enabled and removed again in OnDisable.
 		AdMobStatic.CurrentInterstitials.Add (InterstitialNumber, gameObject);
 	}
 

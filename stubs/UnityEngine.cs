@@ -86,17 +86,22 @@ namespace UnityEngine
 
 		internal void Enable ()
 		{
-			foreach (MonoBehaviour Script in Components.OfType<MonoBehaviour>().Where(S => !S.Awoken).ToList())
+			foreach (MonoBehaviour Script in Components.OfType<MonoBehaviour>().Where(S => !S.Enabled).ToList())
 			{
-				Script.Awoken = true;
-				Script.Send("Awake");
+				Script.Enabled = true;
+				if (!Script.Awoken) { Script.Awoken = true; Script.Send("Awake"); }
+				Script.Send("OnEnable");
 			}
 			foreach (GameObject Child in Children) Child.Enable();
 		}
 
 		internal void Disable ()
 		{
-			foreach (MonoBehaviour Script in Components.OfType<MonoBehaviour>().Where(S => S.Awoken)) Script.Send("OnDisable");
+			foreach (MonoBehaviour Script in Components.OfType<MonoBehaviour>().Where(S => S.Enabled))
+			{
+				Script.Enabled = false;
+				Script.Send("OnDisable");
+			}
 			foreach (GameObject Child in Children) Child.Disable();
 		}
 
@@ -119,7 +124,7 @@ namespace UnityEngine
 			{
 				Component Clone = (Component)Original.MemberwiseCopy();
 				Clone.gameObject = Copy;
-				if (Clone is MonoBehaviour Script) Script.Awoken = Script.Started = false;
+				if (Clone is MonoBehaviour Script) Script.Awoken = Script.Started = Script.Enabled = false;
 				Copy.Components.Add(Clone);
 				Copies[Original] = Clone;
 			}
@@ -162,7 +167,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
-		internal bool Awoken, Started;
+		internal bool Awoken, Started, Enabled;
 
 		internal void Send (string Message)
 		{
