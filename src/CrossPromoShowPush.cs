@@ -111,10 +111,9 @@ public class CrossPromoShowPush : MonoBehaviour {
 		yield return IconFile;
 		if(IconFile.error == null)
 		{
-			Sprite sprite = new Sprite();
 			// The sprite covers the whole texture, and the zero vector puts the pivot at the
 			// bottom left.
-			sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
+			Sprite sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
 			Icon.GetComponent<Image>().sprite = sprite;
 		}
 		

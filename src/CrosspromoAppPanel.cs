@@ -39,8 +39,7 @@ public class CrosspromoAppPanel : MonoBehaviour {
 		yield return IconFile;
 		if(IconFile.error == null)
 		{
-			Sprite sprite = new Sprite();
-			sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
+			Sprite sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
 			// White at full alpha shows the sprite in its own colours; until then the Image keeps
 			// its inspector colour.
 			AppIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);

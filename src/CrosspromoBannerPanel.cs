@@ -23,8 +23,7 @@ public class CrosspromoBannerPanel : MonoBehaviour {
 		yield return IconFile;
 		if(IconFile.error == null)
 		{
-			Sprite sprite = new Sprite();
-			sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
+			Sprite sprite = Sprite.Create(IconFile.texture, new Rect(0, 0, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
 			// Full white makes the downloaded banner show untinted.
 			GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 			GetComponent<Image>().sprite = sprite;

@@ -55,8 +55,7 @@ public class CrosspromoPushPanel : MonoBehaviour {
         yield return IconFile;
         if (IconFile.error == null)
         {
-            Sprite sprite = new Sprite();
-            sprite = Sprite.Create((IconFile.texture as Texture2D), new Rect(0.0f, 0.0f, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
+            Sprite sprite = Sprite.Create(IconFile.texture, new Rect(0.0f, 0.0f, IconFile.texture.width, IconFile.texture.height), Vector2.zero);
             AppIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             AppIcon.GetComponent<Image>().sprite = sprite;
         }
